@@ -5,10 +5,12 @@ using Newtonsoft.Json.Linq;
 using Quartz;
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Data;
 using System.IO;
 using System.Net;
 using System.Text;
+using System.Threading.Tasks;
 
 namespace CallCenterSchedular
 {
@@ -19,7 +21,7 @@ namespace CallCenterSchedular
     [DisallowConcurrentExecution]
     public class CallCenterJob : IJob
     {
-        public void Execute(IJobExecutionContext context)
+        public Task Execute(IJobExecutionContext context)
         {
             
             Logger serviceLogInstance = Logger.GetInstance;
@@ -52,7 +54,7 @@ namespace CallCenterSchedular
                     string endTime = endtime.ToString("yyyy-MM-dd HH:mm:ss") + "+5:30";
                     // At most 400 calls per request; calls beyond that in the window are not
                     // fetched.
-                    string Eurl = "https://kpi.knowlarity.com/Basic/v1/account/calllog?start_time=" + strTime + "&end_time=" + endTime + "&limit=400";
+                    string Eurl = ConfigurationManager.AppSettings["CallLogApiUrl"] + "?start_time=" + strTime + "&end_time=" + endTime + "&limit=400";
 
                     HttpWebRequest objRequest = (HttpWebRequest)WebRequest.Create(Eurl);
                     objRequest.Method = "GET";
@@ -187,6 +189,7 @@ namespace CallCenterSchedular
                     serviceLogInstance.Log(LogType.Message, ex.InnerException.ToString());
             }
 
+            return Task.CompletedTask;
         }
 
     }

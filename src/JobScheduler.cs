@@ -15,8 +15,8 @@ namespace CallCenterSchedular
         public static void Start()
         {
             Logger serviceLogInstance = Logger.GetInstance;
-            IScheduler scheduler = StdSchedulerFactory.GetDefaultScheduler();
-            scheduler.Start();
+            IScheduler scheduler = StdSchedulerFactory.GetDefaultScheduler().Result;
+            scheduler.Start().Wait();
 
             IJobDetail job = JobBuilder.Create<CallCenterJob>().Build();
             ITrigger trigger = TriggerBuilder.Create()
@@ -29,7 +29,7 @@ namespace CallCenterSchedular
 
             // Calling Start twice would reuse the trigger identity, and Quartz rejects that
             // duplicate.
-            scheduler.ScheduleJob(job, trigger);
+            scheduler.ScheduleJob(job, trigger).Wait();
 
         }
 
