@@ -45,8 +45,8 @@ namespace CallCenterSchedular
         {
             string Filename;
             Filename = System.IO.Path.Combine("C:\\inetpub\\wwwroot\\HighriseWeb\\CallCenterSchedular", "CallCenterLog", string.Format("{0:yyyy-MM-dd}", DateTime.Now) + "CallCenterLog.log");
-            // hh is the 12-hour clock with no AM/PM, so 2 am and 2 pm print the same.
-            string content = string.Format("{0:yyyy-MM-dd hh:mm:ss} __ {1}", DateTime.Now, logType.ToString() + " : " + strContent);
+            // HH is the 24-hour clock, so 2 am and 2 pm print apart.
+            string content = string.Format("{0:yyyy-MM-dd HH:mm:ss} __ {1}", DateTime.Now, logType.ToString() + " : " + strContent);
             // Writes are not locked, so two callers at once can collide on the file.
             if (!File.Exists(Filename))
             {

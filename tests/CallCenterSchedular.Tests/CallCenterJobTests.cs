@@ -5,6 +5,7 @@ using Quartz.Impl;
 using System;
 using System.Collections.Generic;
 using System.Configuration;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -64,7 +65,7 @@ namespace CallCenterSchedular.Tests
         }
 
         [Fact]
-        public async Task ExecuteLogsARefusedAccount()
+        public async Task ExecuteLogsARefusedAccountWithTheTimeOfDay()
         {
             Sql("INSERT INTO CallConfig VALUES ('103', 'wrong', 'keys', 'm3')");
             string folder = Path.Combine("C:\\inetpub\\wwwroot\\HighriseWeb\\CallCenterSchedular", "CallCenterLog");
@@ -72,10 +73,14 @@ namespace CallCenterSchedular.Tests
             string logFile = Path.Combine(folder, string.Format("{0:yyyy-MM-dd}", DateTime.Now) + "CallCenterLog.log");
             File.Delete(logFile);
 
+            DateTime before = DateTime.Now.AddSeconds(-1);
             await new CallCenterJob().Execute(null);
+            DateTime after = DateTime.Now.AddSeconds(1);
 
             string line = File.ReadAllLines(logFile).Single();
             Assert.EndsWith("__ Message : The remote server returned an error: (403) Forbidden.", line);
+            DateTime written = DateTime.ParseExact(line.Substring(0, 19), "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+            Assert.InRange(written, before, after);
             Assert.Empty(Rows("SELECT Taskid FROM CallData"));
         }
 
