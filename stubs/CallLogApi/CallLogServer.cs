@@ -24,7 +24,8 @@ namespace CallLogApi
         }
 
         /// <summary>
-        /// Starts answering requests under the prefix on a background thread; stop it with Stop.
+        /// Starts answering requests under the prefix on a background thread; closing the listener it
+        /// returns stops it.
         /// </summary>
         public static HttpListener Start(string prefix, string dataFile)
         {
