@@ -35,7 +35,8 @@ namespace CallCenterSchedular.Tests
                     Call(2, "u-2", "+919876543210", 1, now.AddMinutes(-30), "na", ""),
                     Call(3, "u-old", "+919876543210", 1, now.AddHours(-3), "NA", "")),
                 Account("x2", "a2",
-                    Call(4, "u-3", "+919123456789", 0, now.AddMinutes(5), "Busy#1", "")))));
+                    Call(4, "u-3", "+919123456789", 0, now.AddMinutes(5), "Busy#1", ""),
+                    Call(5, "u-4", "", 0, now.AddMinutes(-5), "NO_ANSWER", "")))));
             File.WriteAllText(dataFile, data.ToString());
             Uri api = new Uri(ConfigurationManager.AppSettings["CallLogApiUrl"]);
             server = CallLogServer.Start(api.GetLeftPart(UriPartial.Authority) + "/", dataFile);
@@ -61,13 +62,14 @@ namespace CallCenterSchedular.Tests
                 "u-1|04842000000|Incoming|Ravi||101",
                 "u-2|9876543210|Outgoing||Call Missed|101",
                 "u-3|9123456789|Incoming||Busy|102",
+                "u-4||Incoming||Call Missed|102",
             }, rows);
         }
 
         [Fact]
-        public async Task ExecuteLogsARefusedAccountWithTheTimeOfDay()
+        public async Task ExecuteLogsARefusedAccountWithTheTimeOfDayAndGoesOnToTheNext()
         {
-            Sql("INSERT INTO CallConfig VALUES ('103', 'wrong', 'keys', 'm3')");
+            Sql("INSERT INTO CallConfig VALUES ('103', 'wrong', 'keys', 'm3'), ('102', 'a2', 'x2', 'm2')");
             string folder = Path.Combine("C:\\inetpub\\wwwroot\\HighriseWeb\\CallCenterSchedular", "CallCenterLog");
             Directory.CreateDirectory(folder);
             string logFile = Path.Combine(folder, string.Format("{0:yyyy-MM-dd}", DateTime.Now) + "CallCenterLog.log");
@@ -81,7 +83,7 @@ namespace CallCenterSchedular.Tests
             Assert.EndsWith("__ Message : The remote server returned an error: (403) Forbidden.", line);
             DateTime written = DateTime.ParseExact(line.Substring(0, 19), "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
             Assert.InRange(written, before, after);
-            Assert.Empty(Rows("SELECT Taskid FROM CallData"));
+            Assert.Equal(new[] { "u-3", "u-4" }, Rows("SELECT Taskid FROM CallData ORDER BY Taskid"));
         }
 
         [Fact]
