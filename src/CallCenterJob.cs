@@ -4,7 +4,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Quartz;
 using System;
-using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
 using System.IO;
@@ -30,13 +29,7 @@ namespace CallCenterSchedular
             try
             {
 
-                DataSet dsDetails = new DataSet();
-                dsDetails = transBL.GetCallConfigDetails();
-
-
-                CallCenterDetails caller = new CallCenterDetails();
-
-
+                DataSet dsDetails = transBL.GetCallConfigDetails();
 
                 // One request per configured account row; an exception ends only that account's
                 // part of the run and is logged, and the loop goes on with the next account.
@@ -48,8 +41,8 @@ namespace CallCenterSchedular
                         // The window runs from one hour back to one day ahead, so each tick fetches
                         // the same calls again; storing them repeatedly relies on the stored procedure
                         // handling calls it already has.
-                        string Mappingkey = dr["MAPPING_KEY"].ToString(); DateTime starttime = Convert.ToDateTime(DateTime.Now).AddHours(-1);
-                        DateTime endtime = Convert.ToDateTime(DateTime.Now).AddDays(1);
+                        string Mappingkey = dr["MAPPING_KEY"].ToString(); DateTime starttime = DateTime.Now.AddHours(-1);
+                        DateTime endtime = DateTime.Now.AddDays(1);
                         // The local time is labelled +5:30 whatever the server's own zone, so times
                         // are read as that offset. Example: 14:00 local gives start 13:00+5:30.
                         string strTime = starttime.ToString("yyyy-MM-dd HH:mm:ss") + "+5:30";
@@ -65,15 +58,13 @@ namespace CallCenterSchedular
                         objRequest.Headers.Add("Authorization", Authorization);
 
                         using HttpWebResponse objResponse = (HttpWebResponse)objRequest.GetResponse();
-                        Encoding enc = System.Text.Encoding.GetEncoding("utf-8");
+                        Encoding enc = Encoding.GetEncoding("utf-8");
                         using StreamReader loResponseStream = new StreamReader(objResponse.GetResponseStream(), enc);
 
-                        string Results = string.Empty;
-                        Results = loResponseStream.ReadToEnd();
-                        object results = Results;
+                        string Results = loResponseStream.ReadToEnd();
                         // The response must be a JSON object with an "objects" array, which is read as
                         // a table with one column per field.
-                        JObject rss = JObject.Parse(results.ToString());
+                        JObject rss = JObject.Parse(Results);
 
                         DataTable dtobjects = JsonConvert.DeserializeObject<DataTable>(rss["objects"].ToString());
 
@@ -89,30 +80,26 @@ namespace CallCenterSchedular
                             for (int i = 0; i <= sortedDT.Rows.Count - 1; i++)
                             {
                                 string CenterNo = sortedDT.Rows[i]["knowlarity_number"].ToString();
-                                string Authkey = Authorization;
                                 string Calltype = sortedDT.Rows[i]["business_call_type"].ToString();
                                 string Phone = sortedDT.Rows[i]["customer_number"].ToString();
                                 // The first three characters of the number are dropped. If the fourth
                                 // is below '5' a leading 0 is added. Example: "+91484..." gives
                                 // "0484...", "+919876..." gives "9876...". Numbers shorter than four
                                 // characters, such as a hidden caller's, are kept as they are.
-                                Char remove = new Char();
-                                string sphone = Phone;
+                                string partyphone = Phone;
                                 if (Phone.Length > 3)
                                 {
-                                    remove = Phone[3];
+                                    char remove = Phone[3];
                                     if (remove < '5')
                                     {
 
-                                        string srmovespace = Phone.Remove(0, 3);
-                                        sphone = srmovespace.Insert(0, "0");
+                                        partyphone = "0" + Phone.Remove(0, 3);
                                     }
                                     else
                                     {
-                                        sphone = Phone.Remove(0, 3);
+                                        partyphone = Phone.Remove(0, 3);
                                     }
                                 }
-                                string partyphone = sphone;
                                 string cType = "";
                                 // Call_Type 1 means outgoing and 0 means incoming; any other value
                                 // leaves cType empty.
@@ -135,7 +122,7 @@ namespace CallCenterSchedular
                                 string Provider = "konnect";
                                 // End time is start plus duration, formatted as text in the server's
                                 // culture.
-                                string EndTime = Convert.ToString(Convert.ToDateTime(sortedDT.Rows[i]["start_time"]).AddSeconds(Duration));
+                                string EndTime = Convert.ToString(dt.AddSeconds(Duration));
                                 string RecordingURL = sortedDT.Rows[i]["call_recording"].ToString();
                                 string Finalrecord = "";
                                 // A recording means the call connected, so the agent segment is the
@@ -146,7 +133,7 @@ namespace CallCenterSchedular
 
                                     CallNotConnectedReason = "";
 
-                                    PartyName = agentsplit[0].ToString();
+                                    PartyName = agentsplit[0];
                                     Finalrecord = "";
 
                                 }
@@ -155,10 +142,10 @@ namespace CallCenterSchedular
                                     RecordingURL = "";
                                     Finalrecord = "";
                                     // NA and NO_ANSWER, in any case, both become "Call Missed".
-                                    if(agentsplit[0].ToString().ToUpper().Equals("NA") | agentsplit[0].ToString().ToUpper().Equals("NO_ANSWER"))
+                                    if(agentsplit[0].ToUpper().Equals("NA") | agentsplit[0].ToUpper().Equals("NO_ANSWER"))
                                         CallNotConnectedReason = "Call Missed";
                                     else
-                                        CallNotConnectedReason = agentsplit[0].ToString();
+                                        CallNotConnectedReason = agentsplit[0];
                                     PartyName = "";
 
                                 }
@@ -169,7 +156,7 @@ namespace CallCenterSchedular
                                 // conversion throws and ends this account's part of the run.
                                 int EnquiryID = Convert.ToInt32(dr["GUID"].ToString());
 
-                                transdl.SynchronizeCallData_API(CenterNo, Authkey, Calltype, partyphone, cType, dt, Taskid, 
+                                transdl.SynchronizeCallData_API(CenterNo, Authorization, Calltype, partyphone, cType, dt, Taskid, 
                                     Duration, PartyName, CallerID, Provider, EndTime, RecordingURL, 
                                     CallNotConnectedReason, TimeZone, Finalrecord, Assigned, EnquiryID);
 

@@ -1,5 +1,3 @@
-using CallCenterSchedular;
-using DataAccessLayer;
 using Quartz;
 using Quartz.Impl;
 
@@ -14,7 +12,6 @@ namespace CallCenterSchedular
         /// </summary>
         public static void Start()
         {
-            Logger serviceLogInstance = Logger.GetInstance;
             IScheduler scheduler = StdSchedulerFactory.GetDefaultScheduler().Result;
             scheduler.Start().Wait();
 

@@ -43,8 +43,7 @@ namespace CallCenterSchedular
         /// </summary>
         public void Log(LogType logType, string strContent)
         {
-            string Filename;
-            Filename = System.IO.Path.Combine("C:\\inetpub\\wwwroot\\HighriseWeb\\CallCenterSchedular", "CallCenterLog", string.Format("{0:yyyy-MM-dd}", DateTime.Now) + "CallCenterLog.log");
+            string Filename = Path.Combine("C:\\inetpub\\wwwroot\\HighriseWeb\\CallCenterSchedular", "CallCenterLog", string.Format("{0:yyyy-MM-dd}", DateTime.Now) + "CallCenterLog.log");
             // HH is the 24-hour clock, so 2 am and 2 pm print apart.
             string content = string.Format("{0:yyyy-MM-dd HH:mm:ss} __ {1}", DateTime.Now, logType.ToString() + " : " + strContent);
             // Writes are not locked, so two callers at once can collide on the file.
