@@ -64,9 +64,9 @@ namespace CallCenterSchedular
                         string Results = loResponseStream.ReadToEnd();
                         // The response must be a JSON object with an "objects" array, which is read as
                         // a table with one column per field.
-                        JObject rss = JObject.Parse(Results);
+                        JObject callLog = JObject.Parse(Results);
 
-                        DataTable dtobjects = JsonConvert.DeserializeObject<DataTable>(rss["objects"].ToString());
+                        DataTable dtobjects = JsonConvert.DeserializeObject<DataTable>(callLog["objects"].ToString());
 
                         if (dtobjects.Rows.Count > 0)
                         {
@@ -89,8 +89,8 @@ namespace CallCenterSchedular
                                 string partyphone = Phone;
                                 if (Phone.Length > 3)
                                 {
-                                    char remove = Phone[3];
-                                    if (remove < '5')
+                                    char firstDigit = Phone[3];
+                                    if (firstDigit < '5')
                                     {
 
                                         partyphone = "0" + Phone.Remove(0, 3);
