@@ -171,6 +171,8 @@ namespace CallCenterSchedular
                     }
                     catch (Exception ex)
                     {
+                        // Only the message and the inner exception are logged, not the stack trace or the
+                        // account that failed.
                         serviceLogInstance.Log(LogType.Message, ex.Message);
                         if (ex.InnerException != null)
                             serviceLogInstance.Log(LogType.Message, ex.InnerException.ToString());
@@ -181,8 +183,6 @@ namespace CallCenterSchedular
 
             catch (Exception ex)
             {
-                // Only the message and the inner exception are logged, not the stack trace or the
-                // account that failed.
                 serviceLogInstance.Log(LogType.Message, ex.Message);
                 if (ex.InnerException != null)
                     serviceLogInstance.Log(LogType.Message, ex.InnerException.ToString());
